@@ -147,9 +147,8 @@ namespace BeltaRa.MyTracker
 
                 progress.Value = 90;
                 config.AppSettings.Settings["InitString"].Value = "Load.Execute";
+                config.Save(ConfigurationSaveMode.Modified);
             }
-
-            config.Save(ConfigurationSaveMode.Modified);
         }
         /// <summary>
         /// An empty CC or attachment means none. Failures are logged and not rethrown.
