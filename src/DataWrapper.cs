@@ -169,8 +169,7 @@ namespace BeltaRa.MyTracker
 
         #region "ALL METHODS FOR CLEAN UP"
         /// <summary>
-        /// Works, categories and projects are only marked for deletion. Nothing is removed until
-        /// SubmitChanges runs on this context.
+        /// Deletes the user's works, categories and projects.
         /// </summary>
         internal void CleanAllReports(string loggedInUser)
         {
@@ -187,6 +186,7 @@ namespace BeltaRa.MyTracker
             DataContext.S_Works.DeleteAllOnSubmit(delete);
             DataContext.M_Categories.DeleteAllOnSubmit(delete2);
             DataContext.M_Projects.DeleteAllOnSubmit(delete3);
+            DataContext.SubmitChanges();
         }
         #endregion
 

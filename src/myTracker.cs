@@ -662,8 +662,8 @@ namespace BeltaRa.MyTracker
                         j = 0;
 
                         values[i, j++] = item.Day;
-                        values[i, j++] = item.StartTime.ToShortDateString();
-                        values[i, j++] = item.EndTime.ToShortDateString();
+                        values[i, j++] = item.StartTime.ToShortTimeString();
+                        values[i, j++] = item.EndTime.ToShortTimeString();
 
                         values[i, j++] = item.TimeTaken / (figFactor);
                         values[i, j++] = item.TimeUtilized / (figFactor);
@@ -1012,9 +1012,10 @@ namespace BeltaRa.MyTracker
             Configuration config = ConfigurationManager.OpenExeConfiguration(Application.ExecutablePath);
             // dataWrapper is replaced before the server check, so the new wrapper stays even when
             // the check fails.
-            dataWrapper = new DataWrapper(serverName);
+            // An empty server name is the local store, which needs no server check.
+            dataWrapper = new DataWrapper(serverName == string.Empty ? "LOCAL" : serverName);
 
-            if (dataWrapper.CheckIfServerExists())
+            if (serverName == string.Empty || dataWrapper.CheckIfServerExists())
             {
                 // An empty server name is stored as ".", which ReadConfig maps back to the local
                 // store.
