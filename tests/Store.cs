@@ -40,6 +40,11 @@ namespace BeltaRa.MyTracker.Tests
             return File.ReadAllText(ConfigFile);
         }
 
+        protected static string Setting(string key)
+        {
+            return System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.None).AppSettings.Settings[key].Value;
+        }
+
         protected static void SetConfig(string text)
         {
             File.WriteAllText(ConfigFile, text);
@@ -48,7 +53,7 @@ namespace BeltaRa.MyTracker.Tests
 
         protected static void SetSetting(string key, string value)
         {
-            SetConfig(System.Text.RegularExpressions.Regex.Replace(Config, "key=\"" + key + "\" value=\"[^\"]*\"", "key=\"" + key + "\" value=\"" + value + "\""));
+            SetConfig(System.Text.RegularExpressions.Regex.Replace(ReadConfig(), "key=\"" + key + "\" value=\"[^\"]*\"", "key=\"" + key + "\" value=\"" + value + "\""));
         }
 
         public virtual void Dispose()
