@@ -23,7 +23,8 @@ namespace BeltaRa.Controls
         private Point closeBitmapLocation;
         private string titleText = string.Empty;
         private string contentText = string.Empty;
-        private int visibleEvents;
+        private int stayInterval;
+        private int fullHeight;
         private int heightIncrement;
         private int heightDecrement;
         private bool mouseOverPopup;
@@ -41,6 +42,7 @@ namespace BeltaRa.Controls
             ShowInTaskbar = false;
             TopMost = true;
             DoubleBuffered = true;
+            fullHeight = Height;
             timer.Tick += new EventHandler(OnTimer);
         }
 
@@ -81,6 +83,7 @@ namespace BeltaRa.Controls
         {
             backgroundBitmap = new Bitmap(image);
             Size = backgroundBitmap.Size;
+            fullHeight = backgroundBitmap.Height;
             Region region = new Region(Rectangle.Empty);
             for (int y = 0; y < backgroundBitmap.Height; y++)
             {
@@ -124,8 +127,7 @@ namespace BeltaRa.Controls
         {
             titleText = title;
             contentText = content;
-            visibleEvents = msToStay;
-            int fullHeight = backgroundBitmap == null ? Height : backgroundBitmap.Height;
+            stayInterval = msToStay;
             heightIncrement = Math.Max(1, fullHeight / Math.Max(1, msToShow / StepInterval));
             heightDecrement = Math.Max(1, fullHeight / Math.Max(1, msToHide / StepInterval));
 
@@ -141,7 +143,7 @@ namespace BeltaRa.Controls
                     break;
                 case TaskbarStates.Visible:
                     timer.Stop();
-                    timer.Interval = visibleEvents;
+                    timer.Interval = stayInterval;
                     timer.Start();
                     break;
                 case TaskbarStates.Disappearing:
@@ -163,7 +165,6 @@ namespace BeltaRa.Controls
 
         private void OnTimer(object sender, EventArgs e)
         {
-            int fullHeight = backgroundBitmap == null ? Height : backgroundBitmap.Height;
             Rectangle workingArea = Screen.PrimaryScreen.WorkingArea;
             switch (taskbarState)
             {
@@ -173,7 +174,7 @@ namespace BeltaRa.Controls
                     if (grown == fullHeight)
                     {
                         taskbarState = TaskbarStates.Visible;
-                        timer.Interval = visibleEvents;
+                        timer.Interval = stayInterval;
                     }
                     break;
                 case TaskbarStates.Visible:

@@ -378,7 +378,6 @@ namespace Microsoft.Office.Interop.Excel
         /// </summary>
         public object Bold
         {
-            get { return range.Sheet.BoldRanges.Contains(range.Address); }
             set
             {
                 range.Sheet.BoldRanges.Remove(range.Address);
@@ -496,7 +495,6 @@ namespace Microsoft.Office.Interop.Excel
         /// </summary>
         public XlPivotFieldOrientation Orientation
         {
-            get { return orientation.Value; }
             set
             {
                 if (orientation.HasValue)
@@ -513,7 +511,6 @@ namespace Microsoft.Office.Interop.Excel
         /// </summary>
         public int Position
         {
-            get { return table.Placed[orientation.Value].IndexOf(this) + 1; }
             set
             {
                 List<PivotField> fields = table.Placed[orientation.Value];
