@@ -294,24 +294,17 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         /// <summary>
-        /// Stores a two-dimensional array cell by cell from the range's first cell, or one value
-        /// in every cell of the range.
+        /// Stores a two-dimensional array cell by cell from the range's first cell, as far as the
+        /// range reaches.
         /// </summary>
         public void set_Value(object RangeValueDataType, object value)
         {
-            object[,] values = value as object[,];
-            for (int row = row1; row <= row2; row++)
+            object[,] values = (object[,])value;
+            for (int row = row1; row <= row2 && row - row1 < values.GetLength(0); row++)
             {
-                for (int column = column1; column <= column2; column++)
+                for (int column = column1; column <= column2 && column - column1 < values.GetLength(1); column++)
                 {
-                    if (values == null)
-                    {
-                        Sheet.Values[Tuple.Create(row, column)] = value;
-                    }
-                    else if (row - row1 < values.GetLength(0) && column - column1 < values.GetLength(1))
-                    {
-                        Sheet.Values[Tuple.Create(row, column)] = values[row - row1, column - column1];
-                    }
+                    Sheet.Values[Tuple.Create(row, column)] = values[row - row1, column - column1];
                 }
             }
         }

@@ -32,7 +32,7 @@ namespace BeltaRa.MyTracker.Tests
 
         protected void Click(string control)
         {
-            object target = typeof(myTracker).GetField(control, Private).GetValue(Form);
+            object target = Get<object>(control);
             if (target is Button)
             {
                 ((Button)target).PerformClick();
