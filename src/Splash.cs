@@ -66,6 +66,8 @@ namespace BeltaRa.MyTracker
                     Stream strm = res.GetResponseStream();
                     TextReader rdr = new StreamReader(strm);
                     string content = rdr.ReadToEnd();
+                    rdr.Close();
+                    res.Close();
                     // Only single digits in four parts match. Any other reply leaves newVersion
                     // equal to the running version, so no update is offered.
                     Regex reg = new Regex("<Version>(?<ver>[0-9][.][0-9][.][0-9].[0-9])</Version>");
@@ -127,7 +129,7 @@ namespace BeltaRa.MyTracker
             // even if sending failed, because the overload below swallows errors, so the mail is
             // tried once.
             Configuration config = ConfigurationManager.OpenExeConfiguration(Application.ExecutablePath);
-            string initString = config.AppSettings.Settings["InitString"].Value;
+            string initString = config.AppSettings.Settings["InitString"]?.Value ?? string.Empty;
             if (initString.ToLower().Trim() == "install")
             {
                 string host = Dns.GetHostName();
@@ -185,6 +187,8 @@ namespace BeltaRa.MyTracker
                 SmtpClient smtp = new SmtpClient(Host, 25);
 
                 smtp.Send(MyMail);
+                smtp.Dispose();
+                MyMail.Dispose();
             }
             catch (Exception ex)
             {

@@ -29,6 +29,17 @@ namespace BeltaRa.MyTracker.Tests
             }
         }
 
+        [Fact]
+        public void WithNoInitStringTheStartGoesOn()
+        {
+            SetConfig(System.Text.RegularExpressions.Regex.Replace(ReadConfig(), "<add key=\"InitString\"[^>]*>", string.Empty));
+            using (Splash splash = new Splash())
+            {
+                splash.Show();
+                Assert.Equal(DialogResult.OK, splash.ShowSplash());
+            }
+        }
+
         [Theory]
         [InlineData(null, DialogResult.OK, "Load.Execute")]
         [InlineData("1.0.0.0", DialogResult.OK, "Load.Execute")]
