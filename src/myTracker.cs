@@ -560,7 +560,7 @@ namespace BeltaRa.MyTracker
                 // The pivot source spans the header row plus one row per task and only the first
                 // nine columns, so the footer row is left out. For example, 5 tasks give rows 1 to
                 // 6, and the footer sits in row 7.
-                Excel.PivotTable pt = srcWorksheet.PivotTableWizard(Excel.XlPivotTableSourceType.xlDatabase, "myTracker-Task Details!R1C1:R" + Convert.ToString(selectedItems.Count + 1) + "C9", range, "myTracker1", false, false, true, false, oMissing, oMissing, false, false, Excel.XlOrder.xlDownThenOver, oMissing, oMissing, oMissing);
+                Excel.PivotTable pt = srcWorksheet.PivotTableWizard(Excel.XlPivotTableSourceType.xlDatabase, "'myTracker-Task Details'!R1C1:R" + Convert.ToString(selectedItems.Count + 1) + "C9", range, "myTracker1", false, false, true, false, oMissing, oMissing, false, false, Excel.XlOrder.xlDownThenOver, oMissing, oMissing, oMissing);
 
                 Excel.PivotField pf1 = (Excel.PivotField)pt.PivotFields("Category");
                 pf1.Orientation = Excel.XlPivotFieldOrientation.xlRowField;
@@ -576,9 +576,6 @@ namespace BeltaRa.MyTracker
                 pf5.Orientation = Excel.XlPivotFieldOrientation.xlRowField;
                 pf5.Position = 1;
 
-                Excel.PivotField pf6 = (Excel.PivotField)pt.PivotFields("Time Taken(mSec)");
-                pf6.Orientation = Excel.XlPivotFieldOrientation.xlColumnField;
-                pf6.Position = 1;
                 pt.AddDataField(pt.PivotFields("Time Taken(mSec)"), "TIME TOTALS", Excel.XlConsolidationFunction.xlSum);
 
                 Excel.PivotField pf7 = (Excel.PivotField)pt.PivotFields("TIME TOTALS");
@@ -713,10 +710,10 @@ namespace BeltaRa.MyTracker
                     // still saved without it.
                     try
                     {
-                        // This source covers rows 1 through count+2 and all eight columns of the
-                        // block written above. The sheet name in the string must match the name
-                        // set on the report sheet.
-                        Excel.PivotTable pt1 = srcWorksheet.PivotTableWizard(Excel.XlPivotTableSourceType.xlDatabase, "myTracker-Day Wise Report!R1C1:R" + Convert.ToString(timeUsedInDay.Count + 2) + "C8", range, "DayWisePivot", false, false, true, false, oMissing, oMissing, false, false, Excel.XlOrder.xlDownThenOver, oMissing, oMissing, oMissing);
+                        // This source covers the header and one row per day, rows 1 through
+                        // count+1, and all eight columns of the block written above. The sheet
+                        // name in the string must match the name set on the report sheet.
+                        Excel.PivotTable pt1 = srcWorksheet.PivotTableWizard(Excel.XlPivotTableSourceType.xlDatabase, "'myTracker-Day Wise Report'!R1C1:R" + Convert.ToString(timeUsedInDay.Count + 1) + "C8", range, "DayWisePivot", false, false, true, false, oMissing, oMissing, false, false, Excel.XlOrder.xlDownThenOver, oMissing, oMissing, oMissing);
 
                         Excel.PivotField pf2 = (Excel.PivotField)pt1.PivotFields("Date");
                         pf2.Orientation = Excel.XlPivotFieldOrientation.xlRowField;

@@ -181,17 +181,18 @@ namespace Microsoft.Office.Interop.Excel
 
         /// <summary>
         /// Makes a pivot table at TableDestination over SourceData, given in R1C1 style with
-        /// the sheet's name; its first row names the fields.
+        /// the sheet's name; its first row names the fields. As in Excel, a name with anything
+        /// but letters, digits, "_" and "." stands in single quotes, a quote in it doubled.
         /// </summary>
         public PivotTable PivotTableWizard(object SourceType, object SourceData, object TableDestination, object TableName, object RowGrand, object ColumnGrand, object SaveData, object HasAutoFormat, object AutoPage, object Reserved, object BackgroundQuery, object OptimizeCache, object PageFieldOrder, object PageFieldWrapCount, object ReadData, object Connection)
         {
             string source = (string)SourceData;
-            Match match = Regex.Match(source, @"^(?<sheet>.+)!R(?<r1>\d+)C(?<c1>\d+):R(?<r2>\d+)C(?<c2>\d+)$");
+            Match match = Regex.Match(source, @"^(?:'(?<sheet>(?:[^']|'')+)'|(?<sheet>[A-Za-z0-9_.]+))!R(?<r1>\d+)C(?<c1>\d+):R(?<r2>\d+)C(?<c2>\d+)$");
             if (!match.Success)
             {
                 throw new ArgumentException("The source reference is not valid: " + source);
             }
-            _Worksheet sourceSheet = Workbook.Worksheets.Find(match.Groups["sheet"].Value);
+            _Worksheet sourceSheet = Workbook.Worksheets.Find(match.Groups["sheet"].Value.Replace("''", "'"));
             int headerRow = int.Parse(match.Groups["r1"].Value);
             List<string> headers = new List<string>();
             for (int column = int.Parse(match.Groups["c1"].Value); column <= int.Parse(match.Groups["c2"].Value); column++)

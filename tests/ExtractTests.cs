@@ -19,7 +19,7 @@ namespace BeltaRa.MyTracker.Tests
         }
 
         [Fact]
-        public void ExportWritesTheTaskRowsTheFooterAndTheDayRows()
+        public void ExportWritesTheTaskRowsTheFooterTheDayRowsAndAPivotOverEach()
         {
             DataWrapper data = new DataWrapper("LOCAL");
             data.AddTask(User, "Alpha", "Design", "Write the spec", "Lee", Nine, Nine.AddHours(2));
@@ -30,6 +30,10 @@ namespace BeltaRa.MyTracker.Tests
             Assert.Contains(lines, line => line.StartsWith("1\tAlpha\tDesign\t") && line.EndsWith("\tWrite the spec\tLee\t02:00:00\t7200000"));
             Assert.Contains("This report is generated using myTracker. For more information, visit www.tracker-home.example", lines);
             Assert.Contains(string.Join("\t", Nine.ToShortDateString(), Nine.ToShortTimeString(), Nine.AddHours(8).ToShortTimeString(), "8", "2", "25", "25", "LOW"), lines);
+
+            int taskPivot = Array.IndexOf(lines, "Pivot table myTracker1 at A1 from 'myTracker-Task Details'!R1C1:R2C9");
+            Assert.Equal("  xlColumnField: Data", lines[taskPivot + 2]);
+            Assert.Contains("Pivot table DayWisePivot at A1 from 'myTracker-Day Wise Report'!R1C1:R2C8", lines);
         }
 
         [Fact]
