@@ -314,8 +314,10 @@ namespace BeltaRa.MyTracker
                     // saved into the autocomplete lists.
                     SetUserInformation();
 
-                    // Each closed task adds its milliseconds to the day's utilised time.
+                    // Each closed task adds its milliseconds to the day's utilised time. A task
+                    // saved without Start pressed runs from the end of this one.
                     timeUtilized += stopTime.Subtract(startTime).TotalMilliseconds;
+                    startTime = stopTime;
 
                     txtDescription.Enabled = true;
                     cmbProject.Enabled = true;
@@ -980,10 +982,10 @@ namespace BeltaRa.MyTracker
                 btnDayStart.Size = new Size(947, 230);
                 dayEnd = DateTime.Now;
 
-                // The day row takes timeUtilized as it stands now. ChangeTask then closes the open
-                // task, and the total is zeroed for the next day.
-                dataWrapper.AddDayTime(_loggedInUser, dayStart.ToShortDateString(), dayStart, dayEnd, timeUtilized);
+                // ChangeTask first closes the open task, so the day row's timeUtilized includes
+                // it. The total is then zeroed for the next day.
                 ChangeTask(sender, e);
+                dataWrapper.AddDayTime(_loggedInUser, dayStart.ToShortDateString(), dayStart, dayEnd, timeUtilized);
                 timeUtilized = 0;
             }
 

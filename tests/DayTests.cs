@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -23,6 +24,25 @@ namespace BeltaRa.MyTracker.Tests
             Form.Dispose();
             Open();
             Assert.Equal("End &Day", Get<Button>("btnDayStart").Text);
+        }
+
+        [Fact]
+        public void EndDayCountsTheTaskItSavesFromTheEndOfTheOneBefore()
+        {
+            Open();
+            Click("btnDayStart");
+            Type("Alpha", "Design", "Write the spec", "Lee");
+            Click("btnSnooze");
+            Raise(Get<NotifyIcon>("notifyIcon1"), "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+            Type("Alpha", "Design", "Review it", "Lee");
+            Click("btnDayStart");
+
+            DataWrapper data = new DataWrapper("LOCAL");
+            S_Work[] tasks = data.GetMyReport(User).ToArray();
+            Assert.Equal(new[] { "Write the spec", "Review it" }, tasks.Select(task => task.Description));
+            Assert.Equal(tasks[0].EndTime, tasks[1].StartTime);
+            double utilized = tasks.Sum(task => (task.EndTime.Value - task.StartTime.Value).TotalMilliseconds);
+            Assert.InRange(Assert.Single(data.GetTimeUsedReport(User)).TimeUtilized - utilized, -1, 1);
         }
 
         [Fact]
