@@ -793,14 +793,21 @@ namespace BeltaRa.MyTracker
             try
             {
                 KeyValueConfigurationElement element = config.AppSettings.Settings["PopupAfterMins"];
-                Settings.PopupAfterMins = double.Parse(element.Value);
+                // A zero would leave the timer below 1 ms, so the last value stays.
+                if (double.Parse(element.Value) > 0)
+                {
+                    Settings.PopupAfterMins = double.Parse(element.Value);
+                }
             }
             catch { }
 
             try
             {
                 KeyValueConfigurationElement element = config.AppSettings.Settings["PopupDuration"];
-                Settings.PopupDuration = int.Parse(element.Value);
+                if (int.Parse(element.Value) > 0)
+                {
+                    Settings.PopupDuration = int.Parse(element.Value);
+                }
             }
             catch { }
 

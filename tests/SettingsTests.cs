@@ -20,6 +20,21 @@ namespace BeltaRa.MyTracker.Tests
         }
 
         [Fact]
+        public void AZeroIntervalKeepsTheLastAndTheNextStartGoesOn()
+        {
+            Open();
+            Get<MaskedTextBox>("txtSnoozeTime").Text = "00";
+            Get<MaskedTextBox>("txtPopUpDisplay").Text = "0";
+            Click("btnSaveConfig");
+            Assert.Equal(15 * 60 * 1000, Get<Timer>("tmrPopUp").Interval);
+            Assert.Equal(10 * 1000, Get<Timer>("tmrAutoSnooze").Interval);
+
+            Form.Dispose();
+            Open();
+            Assert.Equal(User, Get<Label>("lblUser").Text);
+        }
+
+        [Fact]
         public void ReadConfigPadsASingleDigit()
         {
             SetSetting("PopupAfterMins", "5");
