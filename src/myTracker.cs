@@ -1031,8 +1031,6 @@ namespace BeltaRa.MyTracker
                     {
                         KeyValueConfigurationElement element = config.AppSettings.Settings["ServerName"];
                         element.Value = serverName;
-
-                        LoadUI();
                     }
                     catch { }
                 }
@@ -1042,14 +1040,15 @@ namespace BeltaRa.MyTracker
                     {
                         KeyValueConfigurationElement element = config.AppSettings.Settings["ServerName"];
                         element.Value = ".";
-
-                        LoadUI();
                     }
                     catch { }
                 }
 
                 config.Save(ConfigurationSaveMode.Modified);
                 ConfigurationManager.RefreshSection("appSettings");
+
+                // LoadUI rereads the saved server name, so it runs only after the save.
+                LoadUI();
             }
             else
             {
