@@ -793,10 +793,11 @@ namespace BeltaRa.MyTracker
             try
             {
                 KeyValueConfigurationElement element = config.AppSettings.Settings["PopupAfterMins"];
+                double popupAfterMins = double.Parse(element.Value);
                 // A zero would leave the timer below 1 ms, so the last value stays.
-                if (double.Parse(element.Value) > 0)
+                if (popupAfterMins > 0)
                 {
-                    Settings.PopupAfterMins = double.Parse(element.Value);
+                    Settings.PopupAfterMins = popupAfterMins;
                 }
             }
             catch { }
@@ -804,9 +805,10 @@ namespace BeltaRa.MyTracker
             try
             {
                 KeyValueConfigurationElement element = config.AppSettings.Settings["PopupDuration"];
-                if (int.Parse(element.Value) > 0)
+                int popupDuration = int.Parse(element.Value);
+                if (popupDuration > 0)
                 {
-                    Settings.PopupDuration = int.Parse(element.Value);
+                    Settings.PopupDuration = popupDuration;
                 }
             }
             catch { }
