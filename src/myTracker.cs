@@ -562,32 +562,32 @@ namespace BeltaRa.MyTracker
                 // The pivot source spans the header row plus one row per task and only the first
                 // nine columns, so the footer row is left out. For example, 5 tasks give rows 1 to
                 // 6, and the footer sits in row 7.
-                Excel.PivotTable pt = srcWorksheet.PivotTableWizard(Excel.XlPivotTableSourceType.xlDatabase, "'myTracker-Task Details'!R1C1:R" + Convert.ToString(selectedItems.Count + 1) + "C9", range, "myTracker1", false, false, true, false, oMissing, oMissing, false, false, Excel.XlOrder.xlDownThenOver, oMissing, oMissing, oMissing);
+                Excel.PivotTable taskPivot = srcWorksheet.PivotTableWizard(Excel.XlPivotTableSourceType.xlDatabase, "'myTracker-Task Details'!R1C1:R" + Convert.ToString(selectedItems.Count + 1) + "C9", range, "myTracker1", false, false, true, false, oMissing, oMissing, false, false, Excel.XlOrder.xlDownThenOver, oMissing, oMissing, oMissing);
 
-                Excel.PivotField pf1 = (Excel.PivotField)pt.PivotFields("Category");
-                pf1.Orientation = Excel.XlPivotFieldOrientation.xlRowField;
-                pf1.Position = 1;
+                Excel.PivotField categoryField = (Excel.PivotField)taskPivot.PivotFields("Category");
+                categoryField.Orientation = Excel.XlPivotFieldOrientation.xlRowField;
+                categoryField.Position = 1;
 
-                Excel.PivotField pf8 = (Excel.PivotField)pt.PivotFields("Project");
-                pf8.Orientation = Excel.XlPivotFieldOrientation.xlRowField;
-                pf8.Position = 2;
+                Excel.PivotField projectField = (Excel.PivotField)taskPivot.PivotFields("Project");
+                projectField.Orientation = Excel.XlPivotFieldOrientation.xlRowField;
+                projectField.Position = 2;
 
                 // Setting position 1 after Category already holds it moves Category down. The
                 // final row order is Assigned By, Category, Project.
-                Excel.PivotField pf5 = (Excel.PivotField)pt.PivotFields("Assigned By");
-                pf5.Orientation = Excel.XlPivotFieldOrientation.xlRowField;
-                pf5.Position = 1;
+                Excel.PivotField assignedByField = (Excel.PivotField)taskPivot.PivotFields("Assigned By");
+                assignedByField.Orientation = Excel.XlPivotFieldOrientation.xlRowField;
+                assignedByField.Position = 1;
 
-                pt.AddDataField(pt.PivotFields("Time Taken(mSec)"), "TIME TOTALS", Excel.XlConsolidationFunction.xlSum);
+                taskPivot.AddDataField(taskPivot.PivotFields("Time Taken(mSec)"), "TIME TOTALS", Excel.XlConsolidationFunction.xlSum);
 
-                Excel.PivotField pf7 = (Excel.PivotField)pt.PivotFields("TIME TOTALS");
-                pf7.Caption = "Time (%)";
+                Excel.PivotField timeTotalsField = (Excel.PivotField)taskPivot.PivotFields("TIME TOTALS");
+                timeTotalsField.Caption = "Time (%)";
                 // The summed milliseconds are shown as each row's share of the grand total.
-                pf7.Calculation = Excel.XlPivotFieldCalculation.xlPercentOfTotal;
-                pf7.NumberFormat = "0.00%";
+                timeTotalsField.Calculation = Excel.XlPivotFieldCalculation.xlPercentOfTotal;
+                timeTotalsField.NumberFormat = "0.00%";
 
                 // This counts tasks, not time, because xlCount counts the millisecond entries.
-                pt.AddDataField(pt.PivotFields("Time Taken(mSec)"), "Occurences", Excel.XlConsolidationFunction.xlCount);
+                taskPivot.AddDataField(taskPivot.PivotFields("Time Taken(mSec)"), "Occurences", Excel.XlConsolidationFunction.xlCount);
 
                 //Adding chart
                 Microsoft.Office.Interop.Excel.Shape newShape = worksheet.Shapes.AddChart(Excel.XlChartType.xl3DPie, "300", "1", "400", "200");
@@ -598,8 +598,8 @@ namespace BeltaRa.MyTracker
                 newShape.Chart.ApplyDataLabels(Excel.XlDataLabelsType.xlDataLabelsShowValue, false, false, false, false, false, true, false, false, false);
                 newShape.Chart.ChartTitle.Text = "Task Distribution(pattern)";
 
-                pt.DataPivotField.Orientation = Excel.XlPivotFieldOrientation.xlColumnField;
-                pt.DataPivotField.Position = 1;
+                taskPivot.DataPivotField.Orientation = Excel.XlPivotFieldOrientation.xlColumnField;
+                taskPivot.DataPivotField.Position = 1;
 
                 #endregion
 
@@ -609,12 +609,12 @@ namespace BeltaRa.MyTracker
                 {
                     // Excel keeps twelve subtotal slots, numbered 1 to 12. Each one is switched
                     // off for both outer row fields.
-                    pf1.set_Subtotals(w, false);
-                    pf5.set_Subtotals(w, false);
+                    categoryField.set_Subtotals(w, false);
+                    assignedByField.set_Subtotals(w, false);
                 }
 
-                pt.ColumnGrand = true;
-                pt.RowGrand = true;
+                taskPivot.ColumnGrand = true;
+                taskPivot.RowGrand = true;
 
                 worksheet.Cells.EntireColumn.AutoFit();
 
@@ -715,27 +715,27 @@ namespace BeltaRa.MyTracker
                         // This source covers the header and one row per day, rows 1 through
                         // count+1, and all eight columns of the block written above. The sheet
                         // name in the string must match the name set on the report sheet.
-                        Excel.PivotTable pt1 = srcWorksheet.PivotTableWizard(Excel.XlPivotTableSourceType.xlDatabase, "'myTracker-Day Wise Report'!R1C1:R" + Convert.ToString(timeUsedInDay.Count + 1) + "C8", range, "DayWisePivot", false, false, true, false, oMissing, oMissing, false, false, Excel.XlOrder.xlDownThenOver, oMissing, oMissing, oMissing);
+                        Excel.PivotTable dayPivot = srcWorksheet.PivotTableWizard(Excel.XlPivotTableSourceType.xlDatabase, "'myTracker-Day Wise Report'!R1C1:R" + Convert.ToString(timeUsedInDay.Count + 1) + "C8", range, "DayWisePivot", false, false, true, false, oMissing, oMissing, false, false, Excel.XlOrder.xlDownThenOver, oMissing, oMissing, oMissing);
 
-                        Excel.PivotField pf2 = (Excel.PivotField)pt1.PivotFields("Date");
-                        pf2.Orientation = Excel.XlPivotFieldOrientation.xlRowField;
-                        pf2.Position = 1;
+                        Excel.PivotField dateField = (Excel.PivotField)dayPivot.PivotFields("Date");
+                        dateField.Orientation = Excel.XlPivotFieldOrientation.xlRowField;
+                        dateField.Position = 1;
 
-                        pt1.AddDataField(pt1.PivotFields("Day Time(hours)"), "Time in office", Excel.XlConsolidationFunction.xlSum);
+                        dayPivot.AddDataField(dayPivot.PivotFields("Day Time(hours)"), "Time in office", Excel.XlConsolidationFunction.xlSum);
 
-                        pt1.AddDataField(pt1.PivotFields("Time Utilized(hours)"), "Time on Tasks", Excel.XlConsolidationFunction.xlSum);
+                        dayPivot.AddDataField(dayPivot.PivotFields("Time Utilized(hours)"), "Time on Tasks", Excel.XlConsolidationFunction.xlSum);
 
-                        pt1.AddDataField(pt1.PivotFields("Utilization(%/8 hours)"), "Utilization (%)", Excel.XlConsolidationFunction.xlSum);
+                        dayPivot.AddDataField(dayPivot.PivotFields("Utilization(%/8 hours)"), "Utilization (%)", Excel.XlConsolidationFunction.xlSum);
 
-                        pt1.DataPivotField.Orientation = Excel.XlPivotFieldOrientation.xlColumnField;
-                        pt1.DataPivotField.Position = 1;
+                        dayPivot.DataPivotField.Orientation = Excel.XlPivotFieldOrientation.xlColumnField;
+                        dayPivot.DataPivotField.Position = 1;
 
                         //Adding chart
                         newShape = worksheet.Shapes.AddChart(Excel.XlChartType.xlBarClustered, "300", "1", "400", "200");
                         newShape.Chart.ChartTitle.Text = "Utilization Pattern";
 
-                        pt1.ColumnGrand = true;
-                        pt1.RowGrand = true;
+                        dayPivot.ColumnGrand = true;
+                        dayPivot.RowGrand = true;
                     }
                     catch (Exception ex)
                     {
