@@ -32,10 +32,10 @@ namespace BeltaRa.MyTracker
             if (ReadXml())
             {
                 progress.Value = 50;
-                System.Threading.Thread.Sleep(2000);
+                Thread.Sleep(2000);
                 SendMail();
                 progress.Value = 100;
-                System.Threading.Thread.Sleep(500);
+                Thread.Sleep(500);
                 ret = DialogResult.OK;
             }
             else

@@ -458,15 +458,15 @@ namespace BeltaRa.MyTracker
 
             #region Declarations
             Excel.Application excelApp = null;
-            Microsoft.Office.Interop.Excel.Workbooks workbooks = null;
-            Microsoft.Office.Interop.Excel._Workbook workbook = null;
+            Excel.Workbooks workbooks = null;
+            Excel._Workbook workbook = null;
 
             Excel.Sheets sheets = null;
             Excel._Worksheet worksheet = null;
 
             int j = 0;
 
-            Microsoft.Office.Interop.Excel.Range range = null;
+            Excel.Range range = null;
             #endregion
 
             #region Initializing All Values & Intializing Excel Instance
@@ -590,7 +590,7 @@ namespace BeltaRa.MyTracker
                 taskPivot.AddDataField(taskPivot.PivotFields("Time Taken(mSec)"), "Occurences", Excel.XlConsolidationFunction.xlCount);
 
                 //Adding chart
-                Microsoft.Office.Interop.Excel.Shape newShape = worksheet.Shapes.AddChart(Excel.XlChartType.xl3DPie, "300", "1", "400", "200");
+                Excel.Shape newShape = worksheet.Shapes.AddChart(Excel.XlChartType.xl3DPie, "300", "1", "400", "200");
                 newShape.Chart.ApplyDataLabels(Excel.XlDataLabelsType.xlDataLabelsShowValue, false, false, false, false, false, true, false, false, false);
                 newShape.Chart.ChartTitle.Text = "Task Distribution(%)";
 
@@ -768,7 +768,7 @@ namespace BeltaRa.MyTracker
                 range = null;
                 if (excelApp != null)
                 {
-                    ((Microsoft.Office.Interop.Excel._Application)excelApp).Quit();
+                    ((Excel._Application)excelApp).Quit();
                     excelApp = null;
                 }
             }
