@@ -648,9 +648,9 @@ namespace BeltaRa.MyTracker
 
                     i++;
 
-                    // This is milliseconds per hour (3,600,000). A stored 27,000,000 ms shows as
+                    // 3,600,000 milliseconds make an hour. A stored 27,000,000 ms shows as
                     // 7.5 hours.
-                    double figFactor = 3600 * 1000;
+                    double millisecondsPerHour = 3600 * 1000;
 
                     // A non-numeric value throws here. The exception reaches the Excel clean-up in
                     // finally and then the error box shown by the caller.
@@ -664,26 +664,25 @@ namespace BeltaRa.MyTracker
                         values[i, j++] = item.StartTime.ToShortTimeString();
                         values[i, j++] = item.EndTime.ToShortTimeString();
 
-                        values[i, j++] = item.TimeTaken / (figFactor);
-                        values[i, j++] = item.TimeUtilized / (figFactor);
+                        values[i, j++] = item.TimeTaken / millisecondsPerHour;
+                        values[i, j++] = item.TimeUtilized / millisecondsPerHour;
 
                         // The 100.0 makes this a double division. A zero TimeTaken gives Infinity
                         // or NaN here, not an exception.
-                        double per = (item.TimeUtilized * 100.0 / item.TimeTaken);
-                        values[i, j++] = per;
+                        values[i, j++] = item.TimeUtilized * 100.0 / item.TimeTaken;
 
                         // Utilisation is measured against the configured working hours. With 6
                         // hours used and hrs = 8: 21,600,000 × 100 / 28,800,000 = 75, which rates
                         // MEDIUM.
-                        double peroverall = (item.TimeUtilized * 100.0 / (figFactor * hrs));
-                        values[i, j++] = peroverall;
+                        double utilization = (item.TimeUtilized * 100.0 / (millisecondsPerHour * hrs));
+                        values[i, j++] = utilization;
 
                         //search for utilization
-                        if (peroverall <= 50)
+                        if (utilization <= 50)
                         {
                             values[i, j++] = "LOW";
                         }
-                        else if (peroverall > 50 && peroverall <= 75)
+                        else if (utilization > 50 && utilization <= 75)
                         {
                             values[i, j++] = "MEDIUM";
                         }
