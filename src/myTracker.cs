@@ -106,9 +106,7 @@ namespace BeltaRa.MyTracker
         {
             // The day key is the short date string in the current culture. AddDayTime stores
             // dayStart with the same format, so both sides must keep it.
-            bool x = dataWrapper.HasDayStarted(DateTime.Now.ToShortDateString());
-
-            if (x)
+            if (dataWrapper.HasDayStarted(DateTime.Now.ToShortDateString()))
             {
                 // A plain object as sender skips the Exit check in btnDayStart_Click. With
                 // DayStarted still false, the day restarts and dayStart becomes the current time.
@@ -136,7 +134,7 @@ namespace BeltaRa.MyTracker
         /// <summary>
         /// Each control gets its own ToolTip instance with the same style.
         /// </summary>
-        private void SetToolTip(Control ctrl, string p)
+        private void SetToolTip(Control ctrl, string text)
         {
             ToolTip t = new ToolTip();
             t.ToolTipTitle = "Help";
@@ -145,7 +143,7 @@ namespace BeltaRa.MyTracker
             t.UseAnimation = true;
             t.UseFading = true;
 
-            t.SetToolTip(ctrl, p);
+            t.SetToolTip(ctrl, text);
         }
 
         private void SetTaskNotifier()
@@ -421,8 +419,7 @@ namespace BeltaRa.MyTracker
                 sfd.Filter = "Excel File (.xls)|*.xls";
                 sfd.DefaultExt = "xlsx";
 
-                DialogResult dr = sfd.ShowDialog();
-                if (dr == DialogResult.OK)
+                if (sfd.ShowDialog() == DialogResult.OK)
                 {
                     try
                     {
