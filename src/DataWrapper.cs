@@ -73,8 +73,8 @@ namespace BeltaRa.MyTracker
             var result = from c in DataContext.M_Categories
                          where c.CategoryName == category
                          select c;
-            var intresult = result.ToList<M_Category>();
-            if (intresult.Count == 0)
+            var matches = result.ToList<M_Category>();
+            if (matches.Count == 0)
             {//Add Category
                 M_Category cat = new M_Category { CategoryName = category, UserID = loggedInUser };
                 DataContext.M_Categories.InsertOnSubmit(cat);
@@ -83,7 +83,7 @@ namespace BeltaRa.MyTracker
                 return cat.CategoryID;
             }
             // With duplicate names, the first row returned wins.
-            return intresult[0].CategoryID;
+            return matches[0].CategoryID;
         }
         private int CheckEnterProject(string project, string loggedInUser)
         {
@@ -92,15 +92,15 @@ namespace BeltaRa.MyTracker
             var result = from c in DataContext.M_Projects
                          where c.ProjectName == project
                          select c;
-            var intresult = result.ToList<M_Project>();
-            if (intresult.Count == 0)
+            var matches = result.ToList<M_Project>();
+            if (matches.Count == 0)
             {//Add Project
-                M_Project prot = new M_Project { ProjectName = project, User = loggedInUser };
-                DataContext.M_Projects.InsertOnSubmit(prot);
+                M_Project proj = new M_Project { ProjectName = project, User = loggedInUser };
+                DataContext.M_Projects.InsertOnSubmit(proj);
                 DataContext.SubmitChanges();
-                return prot.ProjectID;
+                return proj.ProjectID;
             }
-            return intresult[0].ProjectID;
+            return matches[0].ProjectID;
         }
 
         /// <summary>
@@ -129,7 +129,7 @@ namespace BeltaRa.MyTracker
         /// <summary>
         /// Gets List of "Assigned By"'s for logged in user
         /// </summary>
-        public List<string> GetAssinees(string loggedInUser)
+        public List<string> GetAssignees(string loggedInUser)
         {
             var result = from c in DataContext.S_Works
                          where c.UserID == loggedInUser
@@ -174,18 +174,18 @@ namespace BeltaRa.MyTracker
         internal void CleanAllReports(string loggedInUser)
         {
             //To purge Only This person's Data
-            var delete = from c in DataContext.S_Works
-                         where c.UserID == loggedInUser
-                         select c;
-            var delete2 = from cat in DataContext.M_Categories
-                          where cat.UserID == loggedInUser
-                          select cat;
-            var delete3 = from proj in DataContext.M_Projects
-                          where proj.User == loggedInUser
-                          select proj;
-            DataContext.S_Works.DeleteAllOnSubmit(delete);
-            DataContext.M_Categories.DeleteAllOnSubmit(delete2);
-            DataContext.M_Projects.DeleteAllOnSubmit(delete3);
+            var deleteWorks = from c in DataContext.S_Works
+                              where c.UserID == loggedInUser
+                              select c;
+            var deleteCategories = from cat in DataContext.M_Categories
+                                   where cat.UserID == loggedInUser
+                                   select cat;
+            var deleteProjects = from proj in DataContext.M_Projects
+                                 where proj.User == loggedInUser
+                                 select proj;
+            DataContext.S_Works.DeleteAllOnSubmit(deleteWorks);
+            DataContext.M_Categories.DeleteAllOnSubmit(deleteCategories);
+            DataContext.M_Projects.DeleteAllOnSubmit(deleteProjects);
             DataContext.SubmitChanges();
         }
         #endregion

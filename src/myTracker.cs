@@ -206,7 +206,7 @@ namespace BeltaRa.MyTracker
 
                 cats = dataWrapper.GetCategories(_loggedInUser);
                 List<M_Project> projs = dataWrapper.GetProjects(_loggedInUser);
-                List<string> assignees = dataWrapper.GetAssinees(_loggedInUser);
+                List<string> assignees = dataWrapper.GetAssignees(_loggedInUser);
 
                 AutoCompleteStringCollection cat = new AutoCompleteStringCollection();
                 for (int i = 0; i < cats.Count; i++)

@@ -37,14 +37,14 @@ namespace BeltaRa.MyTracker.Tests
         }
 
         [Fact]
-        public void GetAssineesListsEachNameOnce()
+        public void GetAssigneesListsEachNameOnce()
         {
             DataWrapper data = new DataWrapper("LOCAL");
             data.AddTask(User, "Alpha", "Design", "one", "Lee", Nine, Nine.AddHours(1));
             data.AddTask(User, "Alpha", "Design", "two", "Lee", Nine, Nine.AddHours(1));
             data.AddTask(User, "Alpha", "Design", "three", "Kim", Nine, Nine.AddHours(1));
 
-            Assert.Equal(new[] { "Kim", "Lee" }, data.GetAssinees(User).OrderBy(name => name));
+            Assert.Equal(new[] { "Kim", "Lee" }, data.GetAssignees(User).OrderBy(name => name));
         }
     }
 }
