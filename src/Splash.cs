@@ -159,11 +159,9 @@ namespace BeltaRa.MyTracker
         {
             try
             {
-                string Email = "sender@mail.example";
                 MailMessage MyMail = new MailMessage();
 
-                MailAddress madd = new MailAddress(Email);
-                MyMail.From = madd;
+                MyMail.From = new MailAddress("sender@mail.example");
 
                 MyMail.To.Add(sTo);
 
@@ -183,8 +181,7 @@ namespace BeltaRa.MyTracker
                     MyMail.Attachments.Add(new Attachment(sAttachment));
                 }
 
-                string Host = "smtp.mail.example";
-                SmtpClient smtp = new SmtpClient(Host, 25);
+                SmtpClient smtp = new SmtpClient("smtp.mail.example", 25);
 
                 smtp.Send(MyMail);
                 smtp.Dispose();
